@@ -37,7 +37,8 @@ public static class Program {
 			break;
 		case "touch":
 			Input.touches = Enumerable.Range (0, n.Length / 2).Select (i => new Touch { phase = TouchPhase.Began, position = new Vector2 (n[2 * i], Screen.height - n[2 * i + 1]) }).ToArray ();
-			break;
+			// As on a device, the first finger also presses the mouse button where it lands.
+			goto case "tap";
 		case "escape":
 			Input.escape = true;
 			break;

@@ -21,7 +21,7 @@ public class CarMovement : MonoBehaviour {
 	}
 
 	void Update () {
-		if(Input.GetButtonDown("Fire1"))
+		if(Input.GetButtonDown("Fire1") && Input.touchCount == 0)
 		{
 			// Integer division; a tap exactly on the midline counts as left.
 			if(Input.mousePosition.x > Screen.width / 2)

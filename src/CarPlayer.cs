@@ -79,7 +79,7 @@ public class CarPlayer : MonoBehaviour {
 			Car1Motion ();
 			Car2Motion ();
 
-			if(Input.GetButtonDown("Fire1"))
+			if(Input.GetButtonDown("Fire1") && Input.touchCount == 0)
 			{
 				if(Input.mousePosition.x > Screen.width / 2)
 				{

@@ -163,7 +163,7 @@ public class HowtoPlay : MonoBehaviour {
 
 			//touch
 			
-			if (Input.GetButtonDown ("Fire1")) {
+			if (Input.GetButtonDown ("Fire1") && Input.touchCount == 0) {
 				
 				
 				if (Input.mousePosition.x > Screen.width / 2) {
@@ -181,8 +181,7 @@ public class HowtoPlay : MonoBehaviour {
 			}
 					
 			
-			// Touch paths run beside the mouse path; on platforms where a touch also raises Fire1,
-			// one tap can toggle a car twice.
+			// On a device a touch also raises Fire1; the mouse path above skips it, so a tap acts once.
 			if (Input.touchCount == 1) {
 				
 				Touch touch = Input.GetTouch (0);

@@ -103,6 +103,8 @@ public class GameTests {
 	public void TutorialCountsTapsInOrderAndPutsEachTriggerInTheOtherLane () {
 		Load ("howtoplay");
 		HowtoPlay tutorial = Scripts<HowtoPlay> ();
+		Run ("touch 100 500");
+		Assert.Equal (1, tutorial.missionCounter);
 		Run ("tap 900 500", "tap 100 500", "tap 100 500", "tap 100 500", "tap 100 500");
 		Assert.Equal (3, tutorial.missionCounter);
 		tutorial.missionCounter = 5;
@@ -129,7 +131,9 @@ public class GameTests {
 		Assert.Equal (0f, Program.Degrees (car1.transform.rotation), 1);
 		Run ("tap 900 500", "wait 60");
 		Assert.Equal (2.6f, X (car2), 2);
-		Run ("touch 100 500", "touch 100 500 900 500", "wait 60");
+		Run ("touch 100 500", "wait 60");
+		Assert.Equal (-5.7f, X (car1), 2);
+		Run ("touch 100 500 900 500", "wait 60");
 		Assert.Equal (-5.7f, X (car1), 2);
 		Assert.Equal (6.2f, X (car2), 2);
 	}
@@ -306,10 +310,10 @@ public class GameTests {
 		movement.Car1Pos1 = movement.Car2Pos2 = movement.transform;
 		Animator animator1 = movement.car1.AddComponent<Animator> (), animator2 = movement.car2.AddComponent<Animator> ();
 		List<string> played = new List<string> ();
-		foreach (string tap in new[] { "tap 100 100", "tap 100 100", "tap 900 100", "tap 900 100" }) {
+		foreach (string tap in new[] { "tap 100 100", "tap 100 100", "tap 900 100", "tap 900 100", "touch 100 100" }) {
 			Run (tap);
 			played.Add (animator1.state + "/" + animator2.state);
 		}
-		Assert.Equal (new[] { "carRight/", "carLeft/", "carLeft/carLeft", "carLeft/carRight" }, played);
+		Assert.Equal (new[] { "carRight/", "carLeft/", "carLeft/carLeft", "carLeft/carRight", "carRight/carRight" }, played);
 	}
 }
