@@ -29,6 +29,10 @@ public class AdMobScript : MonoBehaviour {
 		}
 	}
 
+	void OnDestroy () {
+		interstitial.Destroy ();
+	}
+
 	private void RequestAd(){
 		AdRequest request = new AdRequest.Builder ().Build();
 		interstitial.LoadAd (request);

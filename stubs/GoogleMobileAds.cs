@@ -28,6 +28,10 @@ namespace GoogleMobileAds.Api {
 			return loaded;
 		}
 
+		public void Destroy () {
+			loaded = false;
+		}
+
 		public void Show () {
 			Console.Error.WriteLine ("Interstitial " + adUnitId + " shown");
 		}
