@@ -10,8 +10,8 @@ public class Main : MonoBehaviour {
 
 	public GUIStyle myStyle;
 
-	private float constant1;
-	private float constant2;
+	private float slideStep;
+	private float slideOffset;
 
 
 
@@ -20,9 +20,9 @@ public class Main : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		constant1 = Screen.height / 10;
+		slideStep = Screen.height / 10;
 
-		constant2 = 0;
+		slideOffset = 0;
 
 	}
 	
@@ -31,11 +31,11 @@ public class Main : MonoBehaviour {
 
 		if (goodToGo) {
 
-			constant2 += constant1;
+			slideOffset += slideStep;
 
 		}
 
-		if (constant2 > Screen.height) {
+		if (slideOffset > Screen.height) {
 
 			// A missing key returns 0, so first runs go to the tutorial.
 			if (PlayerPrefs.GetInt ("isTheFists") != 1) {
@@ -62,7 +62,7 @@ public class Main : MonoBehaviour {
 
 		GUI.DrawTexture (new Rect (0, 0, Screen.width, Screen.height), mainTexture);
 
-		if (GUI.Button (new Rect(0, Screen.height/3+constant2,Screen.width,Screen.height/3),string.Empty, myStyle)) {
+		if (GUI.Button (new Rect(0, Screen.height/3+slideOffset,Screen.width,Screen.height/3),string.Empty, myStyle)) {
 
 			
 			goodToGo=true;
