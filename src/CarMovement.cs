@@ -11,9 +11,9 @@ public class CarMovement : MonoBehaviour {
 	/// <summary>
 	/// Starting flags match Start: car1 flagged true at Car1Pos1, car2 false at Car2Pos2.
 	/// </summary>
-	private bool car2IsOnRight;
+	private bool car2IsOnLeft;
 	public AnimationClip car1GoRight;
-	private bool car1IsOnRight = true;
+	private bool car1IsOnLeft = true;
 
 	void Start(){
 		car1.transform.position = new Vector3 (Car1Pos1.position.x, car1.transform.position.y, car1.transform.position.z);
@@ -62,28 +62,28 @@ public class CarMovement : MonoBehaviour {
 
 	public void RightTouch ()
 	{
-		if (car2IsOnRight)
+		if (car2IsOnLeft)
 		{
-			car2IsOnRight = false;
+			car2IsOnLeft = false;
 			// Normalized time 0 restarts the clip even if it is mid-play.
 			car2.GetComponent<Animator>().Play("carRight",0,0);
 		} 
 		else 
 		{
-			car2IsOnRight = true;
+			car2IsOnLeft = true;
 			car2.GetComponent<Animator>().Play("carLeft",0,0);
 		}
 	}
 
 	public void LeftTouch()
 	{
-		if (car1IsOnRight) {
-			car1IsOnRight = false;
+		if (car1IsOnLeft) {
+			car1IsOnLeft = false;
 			car1.GetComponent<Animator>().Play("carRight",0,0);
 		} 
 		else 
 		{
-			car1IsOnRight = true;
+			car1IsOnLeft = true;
 			car1.GetComponent<Animator>().Play("carLeft",0,0);
 		}
 	}

@@ -17,8 +17,8 @@ public class CarPlayer : MonoBehaviour {
 	public Texture2D whiteTexture;
 	public Texture2D fuelTexture;
 	public Texture2D replayTexture;
-	private bool car2IsOnRight;
-	private bool car1IsOnRight = true;
+	private bool car2IsOnLeft;
+	private bool car1IsOnLeft = true;
 	private float rotationSpeed = 16;
 	private Quaternion targetRigt;
 	private Quaternion targetLeft;
@@ -123,7 +123,7 @@ public class CarPlayer : MonoBehaviour {
 	}
 
 	public void Car1Motion(){
-		if (car1IsOnRight) 
+		if (car1IsOnLeft) 
 		{
 			// Tilts while more than 1 unit from the target lane, then straightens.
 			if(car1.transform.position.x - Car1Pos1.position.x > 1)
@@ -139,7 +139,7 @@ public class CarPlayer : MonoBehaviour {
 			// remaining distance.
 			car1.transform.position = Vector3.Lerp (car1.transform.position, nextPos, Time.deltaTime * rotationSpeed/2) ;
 		}
-		if (!car1IsOnRight) 
+		if (!car1IsOnLeft) 
 		{
 			if(car1.transform.position.x - Car1Pos2.position.x < -1)
 			{
@@ -157,7 +157,7 @@ public class CarPlayer : MonoBehaviour {
 	public void Car2Motion()
 	{
 		
-		if (car2IsOnRight) 
+		if (car2IsOnLeft) 
 		{
 			if(car2.transform.position.x - Car2Pos1.position.x > 1)
 			{
@@ -170,7 +170,7 @@ public class CarPlayer : MonoBehaviour {
 			nextPos = new Vector3 (Car2Pos1.position.x, car2.transform.position.y, car2.transform.position.z);
 			car2.transform.position = Vector3.Lerp(car2.transform.position,nextPos,Time.deltaTime * rotationSpeed/2);
 		}
-		if (!car2IsOnRight) 
+		if (!car2IsOnLeft) 
 		{
 			if(car2.transform.position.x - Car2Pos2.position.x < -1)
 			{
@@ -190,25 +190,25 @@ public class CarPlayer : MonoBehaviour {
 	public void RightTouch ()
 	{
 		PlayBrake ();
-		if (car2IsOnRight) 
+		if (car2IsOnLeft) 
 		{
-			car2IsOnRight = false;
+			car2IsOnLeft = false;
 		} 
 		else 
 		{
-			car2IsOnRight = true;
+			car2IsOnLeft = true;
 		}
 	}
 
 	public void LeftTouch()
 	{
 		PlayBrake ();
-		if (car1IsOnRight) {
-			car1IsOnRight = false;
+		if (car1IsOnLeft) {
+			car1IsOnLeft = false;
 		} 
 		else 
 		{
-			car1IsOnRight = true;
+			car1IsOnLeft = true;
 		}
 	}
 	void PlayBrake()

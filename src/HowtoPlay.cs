@@ -29,9 +29,9 @@ public class HowtoPlay : MonoBehaviour {
 	
 	public Transform Car2Pos2;
 
-	private bool car1IsOnRight=true;
+	private bool car1IsOnLeft=true;
 
-	private bool car2IsOnRight;
+	private bool car2IsOnLeft;
 
 	private float rotationSpeed=16f;
 
@@ -80,8 +80,8 @@ public class HowtoPlay : MonoBehaviour {
 		targetRigt=Quaternion.Euler(0,0,-40f);
 		targetZero = Quaternion.Euler(0,0,0);
 
-		// Car1 starts at Car1Pos1 with car1IsOnRight true; car2 starts at Car2Pos2 with
-		// car2IsOnRight false, so both begin matching their flags.
+		// Car1 starts at Car1Pos1 with car1IsOnLeft true; car2 starts at Car2Pos2 with
+		// car2IsOnLeft false, so both begin matching their flags.
 		car1.transform.position = new Vector3 (Car1Pos1.position.x, car1.transform.position.y, car1.transform.position.z);
 
 		car2.transform.position = new Vector3 (Car2Pos2.position.x, car2.transform.position.y, car2.transform.position.z);
@@ -251,7 +251,7 @@ public class HowtoPlay : MonoBehaviour {
 	/// </summary>
 	public void Car1Motion(){
 		
-		if (car1IsOnRight) {
+		if (car1IsOnLeft) {
 			
 			if (car1.transform.position.x - Car1Pos1.position.x > 1f) {
 				
@@ -274,7 +274,7 @@ public class HowtoPlay : MonoBehaviour {
 			
 		}
 		
-		if (!car1IsOnRight) {
+		if (!car1IsOnLeft) {
 			
 			if (car1.transform.position.x - Car1Pos2.position.x < -1f) {
 				
@@ -301,7 +301,7 @@ public class HowtoPlay : MonoBehaviour {
 	public void Car2Motion(){
 		
 		
-		if (car2IsOnRight) {
+		if (car2IsOnLeft) {
 			
 			if (car2.transform.position.x - Car2Pos1.position.x > 1f) {
 				
@@ -323,7 +323,7 @@ public class HowtoPlay : MonoBehaviour {
 			
 		}
 		
-		if (!car2IsOnRight) {
+		if (!car2IsOnLeft) {
 			
 			if (car2.transform.position.x - Car2Pos2.position.x < -1f) {
 				
@@ -356,12 +356,12 @@ public class HowtoPlay : MonoBehaviour {
 		}
 		
 		
-		if (car2IsOnRight) {
+		if (car2IsOnLeft) {
 			
-			car2IsOnRight = false;
+			car2IsOnLeft = false;
 		} else {
 			
-			car2IsOnRight = true;
+			car2IsOnLeft = true;
 		}
 	}
 
@@ -373,12 +373,12 @@ public class HowtoPlay : MonoBehaviour {
 		}
 		
 		
-		if (car1IsOnRight) {
+		if (car1IsOnLeft) {
 			
-			car1IsOnRight = false;
+			car1IsOnLeft = false;
 		} else {
 			
-			car1IsOnRight = true;
+			car1IsOnLeft = true;
 		}
 	}
 
