@@ -244,7 +244,7 @@ public class CarPlayer : MonoBehaviour {
 			GUI.DrawTexture (new Rect(Screen.height/8,Screen.height/2 + Screen.height/32,Screen.height/16,Screen.height/16), replayTexture);
 		} else {
 			
-			GUI.Label (new Rect (Screen.width/4*3, 0, Screen.width/8, Screen.height/3), string.Empty + puanDisplay, myPuanStyle);		
+			GUI.Label (new Rect (Screen.width/4*3, 0, Screen.width/8, Screen.height/3), puanDisplay.ToString (), myPuanStyle);		
 		}
 	}
 

@@ -63,9 +63,7 @@ public class EnemyGenerator : MonoBehaviour {
 
 			// Random.Range(0, 10) / 5 yields 0 or 1, so the left car takes positions[0] or
 			// positions[1] and the right car positions[2] or positions[3].
-			Vector3 cars1_position = positions[Random.Range(0, 5 * 2) / 5].position;
-
-			randomNumber1 = cars1_position.x;
+			randomNumber1 = positions[Random.Range(0, 10) / 5].position.x;
 
 			randomNumber2 = Random.Range (0f, 6f);
 
@@ -84,9 +82,7 @@ public class EnemyGenerator : MonoBehaviour {
 
 			rb1.velocity=cars1_velocity;
 
-			Vector3 cars2_position = positions[2+Random.Range(0, 5*2)/5].position;
-
-			randomNumber3 = cars2_position.x;
+			randomNumber3 = positions[2+Random.Range(0, 10)/5].position.x;
 
 			randomNumber4 = Random.Range (0f, 6f);
 

@@ -405,10 +405,8 @@ public class HowtoPlay : MonoBehaviour {
 			
 			GameObject cars1Puan = Instantiate (enemyGenetator.puanci, new Vector3 (returnPosition1(randomNumber1), 20 + randomNumber2, transform.position.z), Quaternion.identity) as GameObject;
 			
-			Puan isHowtoPlay =cars1Puan.GetComponent<Puan>();
-			
 			// Flags the trigger so passing a car advances missionCounter instead of adding score.
-			isHowtoPlay.isHowToPlay=true;
+			cars1Puan.GetComponent<Puan>().isHowToPlay=true;
 			
 			Rigidbody rb1=cars1.GetComponent<Rigidbody>();
 			
@@ -431,9 +429,7 @@ public class HowtoPlay : MonoBehaviour {
 			
 			GameObject cars2Puan = Instantiate (enemyGenetator.puanci, new Vector3 (returnPosition2(randomNumber3), 20 + randomNumber4, transform.position.z), Quaternion.identity) as GameObject;
 			
-			Puan isHowtoPlay =cars2Puan.GetComponent<Puan>();
-			
-			isHowtoPlay.isHowToPlay=true;
+			cars2Puan.GetComponent<Puan>().isHowToPlay=true;
 			
 			Rigidbody rb2=cars2.GetComponent<Rigidbody>();
 			
